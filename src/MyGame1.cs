@@ -5,11 +5,8 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 
-using GostyCode.MonoGame;
 using GostyCode.MonoGame.ScreenModeManager;
-using GostyCode.MonoGame.RenderSystem2D;
 using GostyCode.MonoGame.InputSystems;
-using GostyCode.MonoGame.Sound2D;
 using GostyCode.MonoGame.TextSystem2D;
 using GostyCode.MonoGame.Runtime;
 using GostyCode.MonoGame.Tilemap2D;

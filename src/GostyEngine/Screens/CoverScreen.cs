@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
-using GostyCode.MonoGame.RenderSystem2D;
 using GostyCode.MonoGame.TextSystem2D;
 using GostyCode.MonoGame.Runtime;
 using GostyCode.MonoGame.InputSystems;

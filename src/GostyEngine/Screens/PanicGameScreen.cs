@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 
-using GostyCode.MonoGame.RenderSystem2D;
 using GostyCode.MonoGame.InputSystems;
 using GostyCode.MonoGame.TextSystem2D;
 using GostyCode.MonoGame.Runtime;

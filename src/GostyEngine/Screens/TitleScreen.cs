@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
 using GostyCode.MonoGame.TextSystem2D;
-using GostyCode.MonoGame.RenderSystem2D;
 using GostyCode.MonoGame.Runtime;
 using GostyCode.MonoGame.InputSystems;
 using SuperMadoPaf.GostyEngine.Managers;
