@@ -20,7 +20,10 @@ namespace SuperMadoPaf.Tests
     /// </summary>
     public class TestGame : MyGame1
     {
-        public static float Frame = 1 / 60f;
+        /// <summary>
+        /// MonoGame's own frame at 60 fps.
+        /// </summary>
+        public static readonly TimeSpan Frame = TimeSpan.FromTicks(166667);
 
         private static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
 
@@ -62,25 +65,40 @@ namespace SuperMadoPaf.Tests
             error?.Throw();
         }
 
+        /// <summary>
+        /// A private field of the game's own classes, read as the tests see it.
+        /// </summary>
+        public static T Field<T>(object owner, string name, Type type = null)
+        {
+            return (T)(type ?? owner.GetType()).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
         public GameScreen Screen
         {
-            get { return (GameScreen)typeof(ScreenManager).GetField("currentScreen", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ScreenManager.Instance); }
+            get { return Field<GameScreen>(ScreenManager.Instance, "currentScreen"); }
         }
 
         public bool ExitRequested
         {
-            get { return (bool)typeof(Game).GetField("_shouldExit", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this); }
+            get { return Field<bool>(this, "_shouldExit", typeof(Game)); }
+        }
+
+        public Color[] BackBuffer()
+        {
+            var pixels = new Color[640 * 480];
+            GraphicsDevice.GetBackBufferData(pixels);
+            return pixels;
         }
 
         /// <summary>
         /// One frame of the given length with these keys held.
         /// </summary>
-        public void Step(float seconds, params Keys[] held)
+        public void Step(TimeSpan elapsed, params Keys[] held)
         {
             var keys = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             keys.Clear();
             keys.AddRange(held);
-            var time = new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(seconds));
+            var time = new GameTime(TimeSpan.Zero, elapsed);
             Update(time);
             Draw(time);
         }
@@ -90,7 +108,7 @@ namespace SuperMadoPaf.Tests
         /// </summary>
         public void Hold(float seconds, params Keys[] held)
         {
-            for (float t = 0; t < seconds; t += Frame)
+            for (int frame = 0; frame < Math.Round(seconds * 60); frame++)
             {
                 Step(Frame, held);
             }
@@ -103,6 +121,15 @@ namespace SuperMadoPaf.Tests
         {
             Step(Frame, keys);
             Step(Frame);
+        }
+
+        /// <summary>
+        /// X on the info screen, then X on the title screen.
+        /// </summary>
+        public void StartRound()
+        {
+            Press(Keys.X);
+            Press(Keys.X);
         }
     }
 }
