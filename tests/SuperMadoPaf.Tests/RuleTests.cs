@@ -6,7 +6,6 @@ using GostyCode.MonoGame.Runtime;
 using GostyCode.MonoGame.TextSystem2D;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using SuperMadoPaf.GostyEngine.Characters;
 using SuperMadoPaf.GostyEngine.GlobalZone;
 using SuperMadoPaf.GostyEngine.Utils;
 using Xunit;

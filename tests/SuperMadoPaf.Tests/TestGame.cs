@@ -6,7 +6,6 @@ using System.Runtime.ExceptionServices;
 using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
-using SuperMadoPaf;
 using SuperMadoPaf.GostyEngine.Managers;
 using SuperMadoPaf.GostyEngine.Screens;
 
