@@ -74,8 +74,8 @@ namespace SuperMadoPaf.GostyEngine.Characters
         // Necesitado para colision con otros objetos
         public Rectangle CollisionBox { get; private set; }
         /// <summary>
-        /// This sums the Y position of every link, not their heights, and becomes the height of the
-        /// whole chain's collision box.
+        /// This sums the height of every link, and becomes the height of the whole chain's collision
+        /// box.
         /// </summary>
         int collisionBoxInY = 0; // Todos los "hijos" juntos
 
@@ -141,7 +141,7 @@ namespace SuperMadoPaf.GostyEngine.Characters
                     eslabonX.Activo = true;
                     eslabonX.CollisionBox.X = (int)Sprites[i].Position.X;
                     eslabonX.CollisionBox.Y = (int)Sprites[i].Position.Y;
-                    collisionBoxInY += (int)eslabonX.CollisionBox.Y;
+                    collisionBoxInY += (int)eslabonX.CollisionBoxDimensions.Y;
                     Eslabones.Add(eslabonX);
 
                     Sprites[i].CurrentAnimation = ganchoSpriteset; // Animacion
@@ -157,7 +157,7 @@ namespace SuperMadoPaf.GostyEngine.Characters
                     eslabonX.Activo = false;
                     eslabonX.CollisionBox.X = (int)Sprites[i].Position.X;
                     eslabonX.CollisionBox.Y = (int)Sprites[i].Position.Y;
-                    collisionBoxInY += (int)eslabonX.CollisionBox.Y;
+                    collisionBoxInY += (int)eslabonX.CollisionBoxDimensions.Y;
                     Eslabones.Add(eslabonX);
 
                     Sprites[i].CurrentAnimation = cuerpoSpriteset; // Animacion
