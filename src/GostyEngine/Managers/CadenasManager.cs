@@ -74,7 +74,7 @@ namespace SuperMadoPaf.GostyEngine.Managers
         {
             // At most two chains may be live; the count is shared through GameVariables, so it
             // must drop for each removed chain.
-            if (GameVariables.disparosLlevados < 2)
+            if (GameVariables.disparosLlevados < GameVariables.disparosMaximos)
             {
                 GameVariables.disparosLlevados += 1;
                 Cadena newCadena = new Cadena(x, velocity);
