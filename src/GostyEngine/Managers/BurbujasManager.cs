@@ -33,7 +33,7 @@ namespace SuperMadoPaf.GostyEngine.Managers
             EnEstadoActivo = new List<Burbuja>();
 
             // Each manager starts with one large bubble at (80, 80) moving in direction 1.
-            CreaBurbuja(1, new Vector2(80), GameVariables.datosBurbuja[0]);
+            CreaBurbuja(1, new Vector2(80), GameVariables.datosBurbuja[(int)TamanyoBurbuja.Burbuja100]);
 
             // Every eight seconds a new large bubble is added, with no upper limit on the count.
             generaTimer = new GameTimer(8);
@@ -102,13 +102,13 @@ namespace SuperMadoPaf.GostyEngine.Managers
                 switch (oldData.Tamanyo)
                 {
                     case 100:
-                        indexDivide = 1;
+                        indexDivide = (int)TamanyoBurbuja.Burbuja75;
                         break;
                     case 75:
-                        indexDivide = 2;
+                        indexDivide = (int)TamanyoBurbuja.Burbuja50;
                         break;
                     case 50:
-                        indexDivide = 3;
+                        indexDivide = (int)TamanyoBurbuja.Burbuja25;
                         break;
                 }
 
@@ -176,7 +176,7 @@ namespace SuperMadoPaf.GostyEngine.Managers
             generaTimer.Update(renderContext);
             if(generaTimer.TimeOver)
             {
-                CreaBurbuja(1, new Vector2(80, 80), GameVariables.datosBurbuja[0]);
+                CreaBurbuja(1, new Vector2(80, 80), GameVariables.datosBurbuja[(int)TamanyoBurbuja.Burbuja100]);
 
                 generaTimer.Reset();
                 generaTimer.Resume(); // Lo volvemos a iniciar.
