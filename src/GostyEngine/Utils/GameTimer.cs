@@ -98,11 +98,8 @@ namespace SuperMadoPaf.GostyEngine.Utils
         /// <returns></returns>
         public string ShowTime()
         {
-            TimeSpan ts = timerSpan;
             // Only the seconds field is shown, so a span of 75 s displays as 15.
-            string tr = string.Format("{0:ss}", ts);
-
-            return tr;
+            return string.Format("{0:ss}", timerSpan);
         }
     }
 }
