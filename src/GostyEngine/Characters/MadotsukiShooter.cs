@@ -38,7 +38,7 @@ namespace SuperMadoPaf.GostyEngine.Characters
         int[] moveFrames;
         int[] idleFrames;
 
-        // Control del movimiento ne*esario en las colisiones
+        // Control del movimiento necesario en las colisiones
         private int direction = 0; // 1 - Derecha, -1 - Izquierda, 0 - Nada
         private int lastDirection = 0;
 
